@@ -468,6 +468,7 @@ public class SetPixel : MonoBehaviour
         colorButtons[lastIndexOfColor].GetComponent<RectTransform>().sizeDelta = new Vector2(40, 40);
         colorButtons[indexOfColor].GetComponent<RectTransform>().sizeDelta = new Vector2(35, 35);
         lastIndexOfColor = indexOfColor;
+        changeHighlight = true;
     }
     /// <summary>
     /// Progress is written before the scene change so that Start can reload it next time.

@@ -1,0 +1,21 @@
+using UnityEngine;
+using Xunit;
+
+public class OpeningTests : GameTest
+{
+    [Fact]
+    public void ClickingAPictureOpensItsColouringView()
+    {
+        Assert.Equal("screen: ColorButtons BackArrow | colours: #DC2828* #28B43C #2850DC | camera 15.00 at (0.00, 0.00)", Run("click Unicorn"));
+        Assert.Contains("com.unity3d.player.UnityPlayer.currentActivity.ShowAD()", Log);
+        Assert.Contains("(515.68, 935.68, 10.00)", Log);
+        Assert.Equal(8, SetPixel.numberOfColliders);
+        Run("tap 516 936");
+        Assert.True(Texture("Art").GetPixel(0, 0) == Red);
+        Assert.Equal(7, SetPixel.numberOfColliders);
+        Assert.StartsWith("screen: PixelBanner DownPannel AllArts GalleryBanner MyWorksGrid |", Run("click BackArrow"));
+        Assert.Contains("| colours: #F0C81E* #963CAA |", Run("click Flower"));
+        Assert.Equal(9, SetPixel.numberOfColliders);
+        Assert.Equal(0.2f, GameObject.Find("ColliderSquare(Clone)").GetComponent<BoxCollider2D>().size.x);
+    }
+}
