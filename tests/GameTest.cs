@@ -25,7 +25,7 @@ public abstract class GameTest : IDisposable
     // A new run of the app on the same phone storage.
     protected void Restart() => Game.Start(Art, Data);
 
-    protected static string Run(params string[] commands) => commands.Select(Game.Command).Last();
+    protected static string Run(params string[] commands) => commands.Aggregate("", (_, command) => Game.Command(command));
 
     // Paints every square of Flower: yellow (the first colour) at the corners and centre, then purple.
     protected static string PaintFlower() => Run("click Flower", "tap 526 946", "tap 554 946", "tap 540 960", "tap 526 974", "tap 554 974",

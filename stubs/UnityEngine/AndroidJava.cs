@@ -22,7 +22,7 @@ namespace UnityEngine
         readonly string name;
         readonly List<string> calls = new List<string>();
 
-        public AndroidJavaObject(string className, params object[] args) => name = className;
+        public AndroidJavaObject(string className) => name = className;
 
         public void Call(string methodName, params object[] args) => Call<object>(methodName, args);
 

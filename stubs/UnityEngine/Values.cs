@@ -66,10 +66,6 @@ namespace UnityEngine
         }
 
         public static bool operator !=(Color l, Color r) => !(l == r);
-
-        public override bool Equals(object other) => other is Color c && this == c;
-
-        public override int GetHashCode() => 0;
     }
 
     public static class Mathf
