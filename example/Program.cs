@@ -204,6 +204,7 @@ public static class Game
             With<Image>(button);
             return button.GetComponent<Button>();
         }).ToArray();
+        backArrow.AddComponent<Button>();
         clicks[backArrow] = setPixel.BackArrow;
         Clickable("Share", finishArt, setPixel.ShareWindow);
         Clickable("CloseFinish", finishArt, setPixel.ExitFinishArt);
