@@ -22,7 +22,7 @@ public class ColliderSquare : MonoBehaviour
             art = GameObject.FindGameObjectWithTag("GameManager");
         }
         cam = c.GetComponent<Camera>();
-        help = true;
+        help = false;
     }
 
     // Update is called once per frame

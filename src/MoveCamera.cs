@@ -63,14 +63,15 @@ public class MoveCamera : MonoBehaviour
                 }
             }
         }
-        // Above max − 4.25 (10.75 when max is 15) each axis steps 0.25 toward 0 every frame.
+        // Above max − 4.25 (10.75 when max is 15) each axis steps 0.25 toward 0 every frame,
+        // and the last step stops at 0.
         if (cam.orthographicSize> cam.GetComponent<PinchZoom>().maxOrthographicSize - 4.25f)
         {
             if (transform.position.x < 0)
             {
                 if(transform.position.x != 0)
                 {
-                    transform.Translate(0.25f, 0, 0);
+                    transform.Translate(Mathf.Min(0.25f, -transform.position.x), 0, 0);
                 }
 
             }
@@ -78,21 +79,21 @@ public class MoveCamera : MonoBehaviour
             {
                 if (transform.position.x != 0)
                 {
-                    transform.Translate(-0.25f, 0, 0);
+                    transform.Translate(-Mathf.Min(0.25f, transform.position.x), 0, 0);
                 }
             }
             if (transform.position.y < 0)
             {
                 if (transform.position.y != 0)
                 {
-                    transform.Translate(0, 0.25f, 0);
+                    transform.Translate(0, Mathf.Min(0.25f, -transform.position.y), 0);
                 }
             }
             if (transform.position.y > 0)
             {
                 if (transform.position.y != 0)
                 {
-                    transform.Translate(0, -0.25f, 0);
+                    transform.Translate(0, -Mathf.Min(0.25f, transform.position.y), 0);
                 }
             }
         }

@@ -69,10 +69,13 @@ public class MyWorks : MonoBehaviour
         if (PlayerPrefs.GetInt("Sound") == 1)    
         {
             GameObject.FindGameObjectWithTag("Audio").GetComponent<AudioSource>().mute = false;
+            // The sound setting mutes Music as well as the tagged Audio source.
+            GameObject.Find("Music").GetComponent<AudioSource>().mute = false;
         }
         else
         {
             GameObject.FindGameObjectWithTag("Audio").GetComponent<AudioSource>().mute = true;
+            GameObject.Find("Music").GetComponent<AudioSource>().mute = true;
         }
         // FindGameObjectWithTag skips inactive objects, so the toggles are only looked up while
         // the settings panel is shown.
@@ -97,13 +100,10 @@ public class MyWorks : MonoBehaviour
             if (PlayerPrefs.GetInt("Sound") == 1)
             {
                 GameObject.FindGameObjectWithTag("Sound").GetComponent<Toggle>().isOn = true;
-                // The sound setting mutes Music as well as the tagged Audio source.
-                GameObject.Find("Music").GetComponent<AudioSource>().mute= false;
             }
             else
             {
                 GameObject.FindGameObjectWithTag("Sound").GetComponent<Toggle>().isOn = false;
-                GameObject.Find("Music").GetComponent<AudioSource>().mute = true;
             }
         }
   

@@ -314,16 +314,16 @@ public class SetPixel : MonoBehaviour
         {
             for (int i = 0; i < listPositionSquares.Count; i++)
             {
-                if (listPositionSquares[indexOfSquare].x < posOfPixel.x)
+                if (listPositionSquares[i].x < posOfPixel.x)
                 {
-                    if (listPositionSquares[indexOfSquare].y < posOfPixel.y)
+                    if (listPositionSquares[i].y < posOfPixel.y)
                     {
                         indexOfList = i;
                     }
                 }
             }
         }
-        if (indexOfList != listPositionSquares.Count - 1)
+        if (indexOfList != -1)
         {
             return indexOfList;
         }
@@ -397,8 +397,8 @@ public class SetPixel : MonoBehaviour
                     counter--;
                 }
             }
-            // j advances by squareSizeInPixels here and by one more in the loop header.
-            j = j + squareSizeInPixels;
+            // j advances by squareSizeInPixels - 1 here and by one more in the loop header.
+            j = j + squareSizeInPixels - 1;
             counter = 0;
             colorIsInList = false;
 

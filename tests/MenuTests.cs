@@ -29,8 +29,10 @@ public class MenuTests : GameTest
         Assert.Equal(0, PlayerPrefs.GetInt("Sound"));
         Assert.True(GameObject.Find("Music").GetComponent<AudioSource>().mute);
         Assert.DoesNotContain("AudioSource.Play", Log.Substring(before.Length));
-        Run("tap 540 936");
-        Assert.Contains("Handheld.Vibrate", Log);
+        Run("tap 540 936", "wait 5");
+        Assert.Single(Regex.Matches(Log, "Handheld.Vibrate"));
+        Restart();
+        Assert.True(GameObject.Find("Music").GetComponent<AudioSource>().mute);
     }
 
     [Fact]
@@ -60,7 +62,7 @@ public class MenuTests : GameTest
     {
         Assert.Contains("camera 5.00 at (-1.50, 0.00)", Run("click Unicorn", "pinch 20", "drag 540 1400 200 0"));
         Assert.Contains("at (14.00, 0.00)", Run("drag 540 1400 -3000 0"));
-        Run("pinch -40", "wait 60");
+        Run("drag 540 1400 10 0", "pinch -40", "wait 60");
         Assert.Equal(0f, Camera.main.transform.position.x);
     }
 

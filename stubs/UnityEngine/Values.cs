@@ -77,6 +77,8 @@ namespace UnityEngine
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp(t, 0, 1);
 
         public static float Max(float a, float b) => Math.Max(a, b);
+
+        public static float Min(float a, float b) => Math.Min(a, b);
     }
 
     public static class Debug
