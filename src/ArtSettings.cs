@@ -12,14 +12,14 @@ public class ArtSettings : MonoBehaviour
     public float maxCameraSize, minCameraSize;
     public int sizeOfSquareInPixels;
     public Vector2 coordonatesOfCollider;
-    private BoxCollider2D c;
+    private BoxCollider2D boxCollider;
     private GameObject gameManager;
     private Touch touch;
     private GameObject initialCollider;
   
     void Start()
     {
-        c = this.GetComponent<BoxCollider2D>();
+        boxCollider = this.GetComponent<BoxCollider2D>();
         gameManager = GameObject.FindGameObjectWithTag("GameManager");
         initialCollider = GameObject.FindGameObjectWithTag("InitialCollider");
         // Only the original gallery object reloads its texture. Copies made by MyWorks carry

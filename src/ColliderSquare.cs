@@ -6,22 +6,22 @@ using UnityEngine;
 public class ColliderSquare : MonoBehaviour
 {
     public int index;
-    private GameObject c, art;
+    private GameObject cameraObject, gameManager;
     private Camera cam;
     private Touch touch;
     private bool help,vibrate;
     private int limitedScreen;
     void Start()
     {
-        if (c == null)
+        if (cameraObject == null)
         {
-            c = GameObject.FindGameObjectWithTag("MainCamera");
+            cameraObject = GameObject.FindGameObjectWithTag("MainCamera");
         }
-        if (art == null)
+        if (gameManager == null)
         {
-            art = GameObject.FindGameObjectWithTag("GameManager");
+            gameManager = GameObject.FindGameObjectWithTag("GameManager");
         }
-        cam = c.GetComponent<Camera>();
+        cam = cameraObject.GetComponent<Camera>();
         help = false;
     }
 
@@ -41,14 +41,14 @@ public class ColliderSquare : MonoBehaviour
             if (gameObject.GetComponent<BoxCollider2D>().OverlapPoint(cam.ScreenToWorldPoint(Input.mousePosition)))
             {
 
-                if (art.GetComponent<SetPixel>().listColorSquares[index] == art.GetComponent<SetPixel>().colorSquare)
+                if (gameManager.GetComponent<SetPixel>().listColorSquares[index] == gameManager.GetComponent<SetPixel>().colorSquare)
                 {
-                    art.GetComponent<SetPixel>().notMatchColor = false;
-                    art.GetComponent<SetPixel>().ColorSquare(index, art.GetComponent<SetPixel>().colorSquare);
+                    gameManager.GetComponent<SetPixel>().notMatchColor = false;
+                    gameManager.GetComponent<SetPixel>().ColorSquare(index, gameManager.GetComponent<SetPixel>().colorSquare);
                     // Disabling the collider stops the square from matching again, and
                     // numberOfColliders counts the squares still to fill.
                     gameObject.GetComponent<BoxCollider2D>().enabled = false;
-                    art.GetComponent<SetPixel>().numberOfColliders--;
+                    gameManager.GetComponent<SetPixel>().numberOfColliders--;
                     if (Screen.height / 4f < touch.position.y)
                     {
                         // A missing preference reads as 0, so vibration stays off until it is set
@@ -65,8 +65,8 @@ public class ColliderSquare : MonoBehaviour
                 {
                     // A wrong colour is still drawn, flagged by notMatchColor. The collider stays
                     // enabled so the square can be tapped again.
-                    art.GetComponent<SetPixel>().notMatchColor = true;
-                    art.GetComponent<SetPixel>().ColorSquare(index, art.GetComponent<SetPixel>().colorSquare);
+                    gameManager.GetComponent<SetPixel>().notMatchColor = true;
+                    gameManager.GetComponent<SetPixel>().ColorSquare(index, gameManager.GetComponent<SetPixel>().colorSquare);
                     if (Screen.height / 4f < touch.position.y)
                     {
                         if (PlayerPrefs.GetInt("VibrationOnError") == 1)

@@ -18,9 +18,9 @@ public class GallerySaver
             }
         }
         File.WriteAllBytes(path, bytes);
-        using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        using (AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         {
-            using (AndroidJavaObject activity = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+            using (AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
             {
                 using (AndroidJavaClass scanner = new AndroidJavaClass("android.media.MediaScannerConnection"))
                 {

@@ -6,10 +6,10 @@ using UnityEngine;
 /// </summary>
 public class MoveArt : MonoBehaviour
 {
-    private GameObject c;
+    private GameObject cameraObject;
     private Camera cam;
     private float deltaX, deltaY, t;
-    private int limitScreen;
+    private int limitedScreen;
     private bool moveAllowed;
     private Rigidbody2D rb;
     private Touch touch;
@@ -17,15 +17,15 @@ public class MoveArt : MonoBehaviour
     void Start()
     {
 
-        c = GameObject.FindGameObjectWithTag("MainCamera");
-        cam = c.GetComponent<Camera>();
+        cameraObject = GameObject.FindGameObjectWithTag("MainCamera");
+        cam = cameraObject.GetComponent<Camera>();
         rb = GetComponent<Rigidbody2D>();
     }
 
 
     void FixedUpdate()
     {
-        limitScreen = Mathf.FloorToInt(Screen.height / 4f);
+        limitedScreen = Mathf.FloorToInt(Screen.height / 4f);
         if (Input.touchCount > 0)
         {
             touch = Input.GetTouch(0);
@@ -45,7 +45,7 @@ public class MoveArt : MonoBehaviour
                         {
                             if (transform.position.y > -4.85f)
                             {
-                                if (limitScreen < touch.position.y)
+                                if (limitedScreen < touch.position.y)
                                 {
 
 

@@ -7,17 +7,17 @@ using UnityEngine;
 public class PinchZoom : MonoBehaviour
 {
     private float initialSizeCam, diffSizeCam, t;
-    private GameObject c;
+    private GameObject cameraObject;
     public float minOrthographicSize, maxOrthographicSize;
     private Camera cam;
     private bool help;
-    private int limited;
+    private int limitedScreen;
     public float perspectiveZoomSpeed = 0.5f;        // The rate of change of the field of view in perspective mode.
     public float orthoZoomSpeed = 0.5f;        // The rate of change of the orthographic size in orthographic mode.
 
     void Start()
     {
-        c = GameObject.FindGameObjectWithTag("MainCamera");
+        cameraObject = GameObject.FindGameObjectWithTag("MainCamera");
         cam = GetComponent<Camera>();
         // Computed once here, so later changes to the limits do not update it. With max 15 and min
         // 3 it is 7.54.
@@ -28,7 +28,7 @@ public class PinchZoom : MonoBehaviour
 
     void Update()
     {
-        limited = Mathf.FloorToInt(Screen.height / 4f);
+        limitedScreen = Mathf.FloorToInt(Screen.height / 4f);
 
         if (cam.orthographicSize < minOrthographicSize)
         {
@@ -74,7 +74,7 @@ public class PinchZoom : MonoBehaviour
             Touch touchOne = Input.GetTouch(1);
 
             // Only the first finger is tested against the bottom-quarter limit.
-            if (touchZero.position.y > limited)
+            if (touchZero.position.y > limitedScreen)
             {
                 // Find the position in the previous frame of each touch.
                 Vector2 touchZeroPrevPos = touchZero.position - touchZero.deltaPosition;

@@ -70,7 +70,7 @@ public class SetPixel : MonoBehaviour
     private Color lastColor;
     private bool changeHighlight = false;
 
-    private int myWorks;
+    private int numberOfMyWorks;
     private bool savedInMyWorks = false;
     [HideInInspector]
     public bool paintWindow = false;
@@ -175,13 +175,13 @@ public class SetPixel : MonoBehaviour
                     {
                         if (squareSizeInPixels == 38)
                         {
-                            Collider2D idk = Instantiate(coll, new Vector3(positionColliderX, positionColliderY, 0), Quaternion.identity);
-                            idk.GetComponent<ColliderSquare>().index = indexOfSquare;
+                            Collider2D squareCollider = Instantiate(coll, new Vector3(positionColliderX, positionColliderY, 0), Quaternion.identity);
+                            squareCollider.GetComponent<ColliderSquare>().index = indexOfSquare;
                         }
                         else
                         {
-                            Collider2D idk = Instantiate(coll22, new Vector3(positionColliderX, positionColliderY, 0), Quaternion.identity);
-                            idk.GetComponent<ColliderSquare>().index = indexOfSquare;
+                            Collider2D squareCollider = Instantiate(coll22, new Vector3(positionColliderX, positionColliderY, 0), Quaternion.identity);
+                            squareCollider.GetComponent<ColliderSquare>().index = indexOfSquare;
                         }
                         numberOfColliders++;
                     }
@@ -598,25 +598,25 @@ public class SetPixel : MonoBehaviour
     /// </summary>
     private void SaveArtInMyWorks(string initialWork)
     {
-        string saveWorks = string.Empty;
-        bool check = false;
-        myWorks = PlayerPrefs.GetInt("NumberOfMyWorks");
-        for (int i = 1; i <= myWorks; i++)
+        string savedWork = string.Empty;
+        bool workIsListed = false;
+        numberOfMyWorks = PlayerPrefs.GetInt("NumberOfMyWorks");
+        for (int i = 1; i <= numberOfMyWorks; i++)
         {
-            saveWorks = PlayerPrefs.GetString("MyWork" + i);
+            savedWork = PlayerPrefs.GetString("MyWork" + i);
 
-            if ( saveWorks == initialWork)
+            if ( savedWork == initialWork)
             {
-                check = true;
+                workIsListed = true;
                 break;
             }
         }
-        if (check == false)
+        if (workIsListed == false)
         {
-            myWorks++;
+            numberOfMyWorks++;
 
-            PlayerPrefs.SetString("MyWork" + myWorks, initialWork.ToString());
-            PlayerPrefs.SetInt("NumberOfMyWorks", myWorks);
+            PlayerPrefs.SetString("MyWork" + numberOfMyWorks, initialWork.ToString());
+            PlayerPrefs.SetInt("NumberOfMyWorks", numberOfMyWorks);
         }
         PlayerPrefs.Save();
     }

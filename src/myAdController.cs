@@ -40,11 +40,11 @@ public class myAdController : MonoBehaviour
         print("ShowAD");
         // Both Java handles are disposed on leaving the using blocks, so repeated calls hold no
         // native references.
-        using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        using (AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         {
-            using (AndroidJavaObject ad = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+            using (AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
             {
-                ad.Call("ShowAD");
+                activity.Call("ShowAD");
             }
         }
     }
@@ -52,9 +52,9 @@ public class myAdController : MonoBehaviour
     public void exit()
     {
         print("exit");
-        using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        using (AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         {
-            using (AndroidJavaObject activity = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+            using (AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
             {
                 activity.Call("exit");
             }
