@@ -50,8 +50,7 @@ public class ArtSettings : MonoBehaviour
     public void ClickPicture()
     {
         myAdController._AdController.ShowAD();
-        Vector3 position = new Vector3(coordonatesOfCollider.x, coordonatesOfCollider.y, 0);
-        initialCollider.transform.position = position;
+        initialCollider.transform.position = new Vector3(coordonatesOfCollider.x, coordonatesOfCollider.y, 0);
         // GameObject.Find does not return inactive objects, so these MyWorks lookups must run
         // before MyWorks is deactivated below.
         if (GameObject.Find("MyWorks").GetComponent<MyWorks>().arts.activeSelf)
@@ -79,7 +78,7 @@ public class ArtSettings : MonoBehaviour
         GameObject.FindGameObjectWithTag("ColoredArt").GetComponent<SpriteRenderer>().enabled = true;
         GameObject.FindGameObjectWithTag("Art").GetComponent<SpriteRenderer>().enabled = true;
         // nameArt is the object name, and NativeShareScript builds the share file path from it.
-        gameManager.GetComponent<SetPixel>().nameArt = this.gameObject.name.ToString();
+        gameManager.GetComponent<SetPixel>().nameArt = this.gameObject.name;
         gameManager.GetComponent<SetPixel>().nameOfArt= nameOfNumberedArt;
         gameManager.GetComponent<SetPixel>().nameOfBlackArt = nameOfBlackArt;
         gameManager.GetComponent<SetPixel>().nameOfBlackArt2 = nameOfBlackArt2;

@@ -29,7 +29,7 @@ public class MoveCamera : MonoBehaviour
         limitedScreen = Mathf.FloorToInt(Screen.height / 4f);
         // Panning needs size below max − 5.5, e.g. under 9.5 when max is 15. Between max − 5.5 and
         // max − 4.25 the camera neither pans nor recentres.
-        if (cam.GetComponent<PinchZoom>().maxOrthographicSize-5.5f > cam.GetComponent<Camera>().orthographicSize)
+        if (cam.GetComponent<PinchZoom>().maxOrthographicSize-5.5f > cam.orthographicSize)
         {
             if (Input.touchCount == 1)
             {
@@ -52,10 +52,8 @@ public class MoveCamera : MonoBehaviour
                                     Vector3 temp = transform.position;
                                     // The camera is kept within ±14 units on both axes.
                                     temp.x = Mathf.Clamp(temp.x, minX, maxX);
+                                    temp.y = Mathf.Clamp(temp.y, minY, maxY);
                                     transform.position = temp;
-                                    Vector3 temp1 = transform.position;
-                                    temp1.y = Mathf.Clamp(temp1.y, minY, maxY);
-                                    transform.position = temp1;
                                 }
                             }
                         }

@@ -106,17 +106,17 @@ public class SetPixel : MonoBehaviour
         backArrow.SetActive(true);
         cam = Camera.main;
         startPosCollider = GameObject.FindGameObjectWithTag("InitialCollider");
-        xCol = -4.892f * (float)tex.width / 836;
-        yCol = 1.339f * (float)tex.height / 836;
+        xCol = -4.892f * tex.width / 836;
+        yCol = 1.339f * tex.height / 836;
         positionColliderX = startPosCollider.transform.position.x;
         positionColliderY = startPosCollider.transform.position.y;
         Debug.Log(cam.WorldToScreenPoint(new Vector3(positionColliderX, positionColliderY, 0)));
         
 
-        // The integer division runs before the float cast, so odd differences are truncated. For
-        // example, Screen.width 1080 and tex.width 836 give 122.
-        diffPosX = Mathf.FloorToInt((float)((Screen.width - tex.width) / 2)); // this is a difference between pixels of screen coordonates and pixels of texture coordonates
-        diffPosY = Mathf.FloorToInt((float)((Screen.height - tex.height) / 2));
+        // This is integer division, so odd differences are truncated. For example, Screen.width
+        // 1080 and tex.width 836 give 122.
+        diffPosX = Mathf.FloorToInt((Screen.width - tex.width) / 2); // this is a difference between pixels of screen coordonates and pixels of texture coordonates
+        diffPosY = Mathf.FloorToInt((Screen.height - tex.height) / 2);
 
 
         colorList = FindColorList(texColoredArt);
@@ -133,8 +133,7 @@ public class SetPixel : MonoBehaviour
         // there.
         if (nameArt.Contains("(Clone)"))
         {
-            string[] partsOfNameArt = nameArt.Split('(');
-            nameArt = partsOfNameArt[0];
+            nameArt = nameArt.Split('(')[0];
         }
         // Saved progress is loaded into texBlackArt and tex before the scan, so the scan sees the
         // painted state. If colored.png exists, numbered.png must exist too, or ReadAllBytes
@@ -254,7 +253,6 @@ public class SetPixel : MonoBehaviour
         { 
             touch = Input.GetTouch(0);
         }
-        Vector2 touchPos = Input.mousePosition;
         // Runs once per load, on the first frame when fewer colliders exist than squares, meaning
         // at least one square is painted.
         if (numberOfColliders <  listPositionSquares.Count && artWasChanged == false)
@@ -269,7 +267,7 @@ public class SetPixel : MonoBehaviour
             finishArt.SetActive(true);
             for (int i = 0; i < colorList.Count; i++)
             {
-                colorButtons[i].GetComponent<Button>().interactable = false;
+                colorButtons[i].interactable = false;
             }
             checkFinishArt = true;
         }
@@ -615,7 +613,7 @@ public class SetPixel : MonoBehaviour
         {
             numberOfMyWorks++;
 
-            PlayerPrefs.SetString("MyWork" + numberOfMyWorks, initialWork.ToString());
+            PlayerPrefs.SetString("MyWork" + numberOfMyWorks, initialWork);
             PlayerPrefs.SetInt("NumberOfMyWorks", numberOfMyWorks);
         }
         PlayerPrefs.Save();
