@@ -62,7 +62,7 @@ public class PinchZoom : MonoBehaviour
         }
         if (diffSizeCam >= maxOrthographicSize - minOrthographicSize )
         {
-            GameObject.FindGameObjectWithTag("BlackArt").GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 1);
+            GameObject.FindGameObjectWithTag("BlackArt").GetComponent<SpriteRenderer>().color = Color.white;
 
 
         }

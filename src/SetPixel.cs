@@ -232,7 +232,7 @@ public class SetPixel : MonoBehaviour
         {
             for (int x = 0; x < texBlackArt2.width; x++)
             {
-                texBlackArt2.SetPixel(x, y, new Color(0, 0, 0, 0));
+                texBlackArt2.SetPixel(x, y, Color.clear);
             }
         }
         texBlackArt2.Apply(); 

@@ -56,6 +56,7 @@ namespace UnityEngine
 
         public static Color white => new Color(1, 1, 1, 1);
         public static Color black => new Color(0, 0, 0, 1);
+        public static Color clear => new Color(0, 0, 0, 0);
         public static Color yellow => new Color(1, 0.92156863f, 0.015686275f, 1);
 
         // Unity compares colours as 4-vectors, within a tiny distance.
