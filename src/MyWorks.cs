@@ -44,7 +44,7 @@ public class MyWorks : MonoBehaviour
 
             if (row == 2)
                 {
-                    posY = posY + -28.0198f;
+                    posY = posY - 28.0198f;
                     posX = -24.81189f;
                     row = 0;
                 }
